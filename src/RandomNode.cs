@@ -37,9 +37,9 @@ public class RandomNode : DialogNode
         }
         else
         {
-            // Otherwise chance is a percentage for branch 0. Range gives 0 to 100, so chance 30
-            // picks branch 0 on 30 of 101 rolls. Every other roll picks branch 1.
-            if(Random.Range(0, 101) < chance)
+            // Otherwise chance is a percentage for branch 0. Range gives 0 to 99, so chance 30
+            // picks branch 0 on 30 of 100 rolls. Every other roll picks branch 1.
+            if(Random.Range(0, 100) < chance)
             {
                 state = 0;
             }
