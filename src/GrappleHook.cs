@@ -78,14 +78,14 @@ public class GrappleHook : MonoBehaviour
 
     public void Stow()
     {
+        // Stowing always drops any carried item.
+        UntatchItem();
+
         gameObject.transform.position = player.transform.position;
         gameObject.GetComponent<SphereCollider>().enabled = false;
         gameObject.GetComponent<BoxCollider>().enabled = false;
 
         stowed = true;
-
-        // Stowing always drops any carried item.
-        UntatchItem();
     }
 
     public void Unstow()

@@ -20,11 +20,9 @@ public class ReturnItem : MonoBehaviour {
     private void OnTriggerEnter(Collider other) {
         if (other.tag == "Player") {
             
-            // The player is put into cutscene mode whenever something is carried, even if its name
-            // matches neither Shipwreck nor Subwreck.
             if (grappleHook.pickup != null) {
-                other.gameObject.GetComponent<PlayerControler>().cutscene = true;
                 if (grappleHook.pickup.gameObject.name.Contains("Shipwreck")) {
+                    other.gameObject.GetComponent<PlayerControler>().cutscene = true;
 
                     // The reference is kept before UntatchItem, which may clear pickup, so the
                     // item can still be destroyed afterwards.
@@ -35,6 +33,7 @@ public class ReturnItem : MonoBehaviour {
                     dialog.StartDialog(ShipwreckItem, interactables);
 
                 } else if (grappleHook.pickup.gameObject.name.Contains("Subwreck")) {
+                    other.gameObject.GetComponent<PlayerControler>().cutscene = true;
                     GameObject tmp2 = grappleHook.pickup;
                     grappleHook.UntatchItem(); 
                     grappleHook.Stow();

@@ -45,6 +45,7 @@ public class JobTests
         Run();
         Assert.Null(hook.pickup);
         Assert.Equal(Vector3.up, hook.transform.position);
+        Assert.False(hook.GetComponent<SphereCollider>().enabled);
     }
 
     // Jobs 2, 4 and 5, in the order the Shipwreck dialog plays them.
@@ -78,7 +79,7 @@ public class JobTests
     }
 
     [Fact]
-    public void ReturnPointIgnoresEmptyHookAndOtherVisitors()
+    public void ReturnPointIgnoresEmptyHookOtherItemsAndVisitors()
     {
         var level = new Level();
         Run();
@@ -86,6 +87,8 @@ public class JobTests
         var part = Add<BoxCollider>("Shipwreck Plate", default, "Item");
         level.hook.gameObject.SendMessage("OnTriggerEnter", part);
         level.returnPoint.gameObject.SendMessage("OnTriggerEnter", part);
+        part.name = "Rock";
+        level.returnPoint.gameObject.SendMessage("OnTriggerEnter", level.playerCollider);
         Assert.False(level.player.cutscene);
         Assert.Same(part.gameObject, level.hook.pickup);
     }
