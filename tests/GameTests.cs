@@ -10,9 +10,9 @@ using static Level;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-    public JobTests() => SceneManager.LoadScene("Test");
+    public GameTests() => SceneManager.LoadScene("Test");
 
     // The start's level, its first frame played, with the named part carried into the return point.
     static Level Deliver(string partName)
@@ -48,7 +48,6 @@ public class JobTests
         Assert.False(hook.GetComponent<SphereCollider>().enabled);
     }
 
-    // Jobs 2, 4 and 5, in the order the Shipwreck dialog plays them.
     [Fact]
     public void ShipwreckPartSetsOffBoomThenControlReturns()
     {
