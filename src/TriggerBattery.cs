@@ -7,16 +7,16 @@ public class TriggerBattery : MonoBehaviour
     private void Awake()
     {
         // Forced to be a trigger so that OnTriggerEnter fires instead of a solid collision.
-        base.GetComponent<BoxCollider>().isTrigger = true;
+        GetComponent<BoxCollider>().isTrigger = true;
     }
 
     private void OnTriggerEnter(Collider other)
     {
-        BatteryLevel component = other.GetComponent<BatteryLevel>();
+        BatteryLevel batteryLevel = other.GetComponent<BatteryLevel>();
         // Only colliders whose own object has a BatteryLevel react.
-        if (component)
+        if (batteryLevel)
         {
-            component.SwapBattery(this.enableBatteryDrain);
+            batteryLevel.SwapBattery(enableBatteryDrain);
         }
     }
 }
