@@ -5,36 +5,36 @@ using UnityEngine;
 
 public class CodeNode : DialogNode
 {
-    int gameObject;
+    int index;
     string callClass;
     string function;
 
-    public CodeNode(string nextNode, int gameObject, string callClass, string function) : base(nextNode, DialogNode.NodeType.CODE)
+    public CodeNode(string nextNode, int index, string callClass, string function) : base(nextNode, DialogNode.NodeType.CODE)
     {
-        this.gameObject = gameObject;
+        this.index = index;
         this.callClass = callClass;
         this.function = function;
     }
 
     /// <summary>
     /// Resolves callClass by full name from the first loaded assembly that has it. Then it calls
-    /// the public parameterless method function on that component of interactable[gameObject] and
+    /// the public parameterless method function on that component of interactable[index] and
     /// returns nextNode.
     /// </summary>
     public string ExacuteNode(List<GameObject> interactable)
     {
         Type type = null;
 
-        foreach(Assembly assemble in AppDomain.CurrentDomain.GetAssemblies())
+        foreach(Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
         {
-            type = assemble.GetType(callClass);
+            type = assembly.GetType(callClass);
             if(type != null)
             {
                 break;
             }
         }
 
-        var component = interactable[gameObject].GetComponent(type);
+        var component = interactable[index].GetComponent(type);
         type.GetMethod(function).Invoke(component, null);
 
         return nextNode;
