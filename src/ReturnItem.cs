@@ -26,18 +26,18 @@ public class ReturnItem : MonoBehaviour {
 
                     // The reference is kept before UntatchItem, which may clear pickup, so the
                     // item can still be destroyed afterwards.
-                    GameObject tmp = grappleHook.pickup;
+                    GameObject item = grappleHook.pickup;
                     grappleHook.UntatchItem(); 
                     grappleHook.Stow();
-                    Destroy(tmp);
+                    Destroy(item);
                     dialog.StartDialog(ShipwreckItem, interactables);
 
                 } else if (grappleHook.pickup.gameObject.name.Contains("Subwreck")) {
                     other.gameObject.GetComponent<PlayerControler>().cutscene = true;
-                    GameObject tmp2 = grappleHook.pickup;
+                    GameObject item = grappleHook.pickup;
                     grappleHook.UntatchItem(); 
                     grappleHook.Stow();
-                    Destroy(tmp2); 
+                    Destroy(item); 
                     dialog.StartDialog(SubwreckItem, interactables);
                 }
             }
