@@ -21,7 +21,7 @@ public class ReturnItem : MonoBehaviour {
         if (other.tag == "Player") {
             
             if (grappleHook.pickup != null) {
-                if (grappleHook.pickup.gameObject.name.Contains("Shipwreck")) {
+                if (grappleHook.pickup.name.Contains("Shipwreck")) {
                     other.gameObject.GetComponent<PlayerControler>().cutscene = true;
 
                     // The reference is kept before UntatchItem, which may clear pickup, so the
@@ -32,7 +32,7 @@ public class ReturnItem : MonoBehaviour {
                     Destroy(item);
                     dialog.StartDialog(ShipwreckItem, interactables);
 
-                } else if (grappleHook.pickup.gameObject.name.Contains("Subwreck")) {
+                } else if (grappleHook.pickup.name.Contains("Subwreck")) {
                     other.gameObject.GetComponent<PlayerControler>().cutscene = true;
                     GameObject item = grappleHook.pickup;
                     grappleHook.UntatchItem(); 

@@ -43,7 +43,6 @@ namespace UnityEngine
         }
 
         public Transform transform => GetComponent<Transform>();
-        public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
