@@ -94,8 +94,8 @@ public class GrappleHook : MonoBehaviour
         gameObject.transform.position = player.transform.position + Vector3.down;
         gameObject.GetComponent<SphereCollider>().enabled = true;
 
-        // Clears leftover speed. Vector2.zero converts to a zero Vector3.
-        gameObject.GetComponent<Rigidbody>().velocity = Vector2.zero;
+        // Clears leftover speed.
+        gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
         stowed = false;
     }

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Num.Vector3(Vector3 v) => new Num.Vector3(v.x, v.y, v.z);
         public static implicit operator Vector3(Num.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
@@ -46,12 +45,6 @@ namespace UnityEngine
             var turned = Num.Vector3.Transform(from, Num.Quaternion.CreateFromAxisAngle(Num.Vector3.Normalize(axis), Math.Min(angle, maxRadiansDelta)));
             return turned * (length + Math.Clamp(targetLength - length, -maxMagnitudeDelta, maxMagnitudeDelta));
         }
-    }
-
-    public struct Vector2
-    {
-        public float x, y;
-        public static Vector2 zero => new Vector2();
     }
 
     public struct Quaternion
